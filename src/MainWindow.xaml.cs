@@ -90,34 +90,34 @@ namespace LOTO_Birthday
             DataMax = 8;    //LT6.sys 
             Numbers = 6;
 
-            var strm = new StreamReader(path);
-
-            HistNum = 0;
-            // Reading stops at HIST_MAX rows even if the file has more lines.
-            while (HistNum < HIST_MAX)
+            using (var strm = new StreamReader(path))
             {
-                line = strm.ReadLine();
-                if (line == null) 
-                    break;
+                HistNum = 0;
+                // Reading stops at HIST_MAX rows even if the file has more lines.
+                while (HistNum < HIST_MAX)
+                {
+                    line = strm.ReadLine();
+                    if (line == null) 
+                        break;
 
-                // At most 20 fields are split. A line with fewer than DataMax fields ends reading
-                // rather than being skipped.
-                str = line.Split(sep, 20, StringSplitOptions.None);
-                if (str.Length < DataMax)
-                    break;
+                    // At most 20 fields are split. A line with fewer than DataMax fields ends reading
+                    // rather than being skipped.
+                    str = line.Split(sep, 20, StringSplitOptions.None);
+                    if (str.Length < DataMax)
+                        break;
 
-                for (iy = 0; iy < DataMax && iy < str.Length; ++iy)
-                {            
-                    // A missing bonus number is stored as 0. Any other non-numeric field makes
-                    // Convert.ToInt16 throw.
-                    if (str[iy] == "  ")        //ボーナス数字がない時は、スペース２つになる
-                        Hist[HistNum, iy] = 0;
-                    else
-                        Hist[HistNum, iy] = Convert.ToInt16(str[iy]);         //回答
+                    for (iy = 0; iy < DataMax && iy < str.Length; ++iy)
+                    {            
+                        // A missing bonus number is stored as 0. Any other non-numeric field makes
+                        // Convert.ToInt16 throw.
+                        if (str[iy] == "  ")        //ボーナス数字がない時は、スペース２つになる
+                            Hist[HistNum, iy] = 0;
+                        else
+                            Hist[HistNum, iy] = Convert.ToInt16(str[iy]);         //回答
+                    }
+                    HistNum += 1;
                 }
-                HistNum += 1;
             }
-            strm.Close();
 
             if (HistNum == 0)
             {
